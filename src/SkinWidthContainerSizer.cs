@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class SkinWidthContainerSizer : MonoBehaviour {
+
+    private int skinCount;
+    private int skinSpacing = 30;
+    private float widthpercentage = 0.2f;
+
+	// Use this for initialization
+	void Start () {
+        int childCount = transform.childCount;
+        for(int i = 0; i < childCount; i++)
+        {
+            if(transform.GetChild(i).tag == "Skin" && transform.GetChild(i).gameObject.activeSelf)
+            {
+                skinCount++;
+            }
+        }
+        RectTransform rectTransform = GetComponent<RectTransform>();
+        // Each active skin takes 20% of screen width plus 30 px; for example 5 skins at 1000 px
+        // gives 5*200 + 5*30 = 1150.
+        float newWidth = Camera.main.pixelWidth * widthpercentage * skinCount + skinSpacing * skinCount;
+        rectTransform.sizeDelta = new Vector2(newWidth, rectTransform.sizeDelta.y);
+
+    }
+	
+	// Update is called once per frame
+	void Update () {
+	}
+}
