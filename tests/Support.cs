@@ -48,7 +48,7 @@ public abstract class GameTest
         // Dies on spikes after the given seconds of play, and the death animation ends.
         public void FinishAfter(float seconds)
         {
-            Host.Frames((int)Math.Round(seconds * 10), 0.1f);
+            Host.Frames((int)Math.Round(seconds * 2), 0.5f);
             FallOnSpikes(10);
             hero.gameObject.SendMessage("CallDeath");
         }
