@@ -1,7 +1,6 @@
 using MadLevelManager;
 using UnityEngine;
 using UnityEngine.Advertisements;
-using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
@@ -105,12 +104,7 @@ public class LevelFlowTests : GameTest
         Assert.Equal(0, PlayerPrefs.GetInt("consecutiveResets"));
         Assert.Contains("business USD 4 Ad TimeExtAd RewardedAd", GameAnalyticsSDK.Wrapper.GA_Wrapper.events);
 
-        Purchaser store = Make<Purchaser>();
-        store.textPanel = Make<Text>();
-        store.msgPanel = new GameObject("Message");
-        Host.Frame();
-        UnityPurchasing.testPays = true;
-        store.BuyRemoveAds();
+        PayForRemoveAds();
         level.manager.extraTimePanel.SetActive(true);
         button.AddTime();
         Assert.Single(Advertisement.shown);

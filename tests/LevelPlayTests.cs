@@ -3,8 +3,6 @@ using GameAnalyticsSDK.Wrapper;
 using MadLevelManager;
 using UnityEngine;
 using UnityEngine.Advertisements;
-using UnityEngine.Purchasing;
-using UnityEngine.UI;
 using UnityStandardAssets.CrossPlatformInput;
 using Xunit;
 
@@ -250,12 +248,7 @@ public class LevelPlayTests : GameTest
     [Fact]
     public void NoPassiveAdsOnceRemoveAdsIsBought()
     {
-        Purchaser store = Make<Purchaser>();
-        store.textPanel = Make<Text>();
-        store.msgPanel = new GameObject("Message");
-        Host.Frame();
-        UnityPurchasing.testPays = true;
-        store.BuyRemoveAds();
+        PayForRemoveAds();
         PlayerPrefs.SetInt("adsCounter", 25);
         new Level();
         Host.Frames(2);

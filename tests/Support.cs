@@ -40,6 +40,24 @@ public abstract class GameTest
         return text;
     }
 
+    protected static Purchaser NewStore()
+    {
+        Purchaser store = Make<Purchaser>();
+        store.textPanel = Make<Text>();
+        store.msgPanel = new GameObject("Message");
+        store.msgPanel.SetActive(false);
+        Host.Frame();
+        return store;
+    }
+
+    // Buys remove-ads, the billing stand-in set to pay by the test itself.
+    protected static void PayForRemoveAds()
+    {
+        Purchaser store = NewStore();
+        UnityPurchasing.testPays = true;
+        store.BuyRemoveAds();
+    }
+
     // A level's scene, as the example builds it.
     protected class Level : LevelScene
     {
