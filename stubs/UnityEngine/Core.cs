@@ -41,7 +41,7 @@ namespace UnityEngine
         public static void Log(object message) { Console.WriteLine(message); }
     }
 
-    public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer, OSXPlayer }
+    public enum RuntimePlatform { LinuxPlayer, IPhonePlayer, OSXPlayer }
 
     public static class Application
     {
@@ -81,7 +81,6 @@ namespace UnityEngine
         public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-        public override string ToString() { return FormattableString.Invariant($"({x:F2}, {y:F2})"); }
     }
 
     public struct Vector3
