@@ -165,21 +165,17 @@ public class LevelPlayTests : GameTest
     [Fact]
     public void RepeatsAddOnlyTheGainAndBeatenBestTimesAndEachStarOnce()
     {
-        var level = new Level();
-        level.FinishAfter(20);
-        Assert.Equal(new[] { "Time: 20.000 sec", "New Best Time: 20.000 sec", "Good!", "1", "8000", "1" }, Results(level));
-        level = new Level();
-        level.FinishAfter(10);
-        Assert.Equal(new[] { "Time: 10.000 sec", "New Best Time: 10.000 sec", "Very Good!", "2", "9000", "2" }, Results(level));
-        level = new Level();
-        level.FinishAfter(12);
-        Assert.Equal(new[] { "Time: 12.000 sec", "Best Time: 10.000 sec", "Very Good!", "2", "9000", "2" }, Results(level));
-        level = new Level();
-        level.FinishAfter(9.5f);
-        Assert.Equal(new[] { "Time: 9.500 sec", "New Best Time: 9.500 sec", "Excellent!", "3", "9050", "3" }, Results(level));
-        level = new Level();
-        level.FinishAfter(9.5f);
-        Assert.Equal("3", Results(level)[5]);
+        foreach ((float seconds, string[] results) in new[] {
+            (20f, new[] { "Time: 20.000 sec", "New Best Time: 20.000 sec", "Good!", "1", "8000", "1" }),
+            (10f, new[] { "Time: 10.000 sec", "New Best Time: 10.000 sec", "Very Good!", "2", "9000", "2" }),
+            (12f, new[] { "Time: 12.000 sec", "Best Time: 10.000 sec", "Very Good!", "2", "9000", "2" }),
+            (9.5f, new[] { "Time: 9.500 sec", "New Best Time: 9.500 sec", "Excellent!", "3", "9050", "3" }),
+            (9.5f, new[] { "Time: 9.500 sec", "Best Time: 9.500 sec", "Excellent!", "3", "9050", "3" }) })
+        {
+            var level = new Level();
+            level.FinishAfter(seconds);
+            Assert.Equal(results, Results(level));
+        }
         Assert.Equal(5, PlayerPrefs.GetInt("deathCounter"));
     }
 

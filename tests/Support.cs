@@ -35,7 +35,7 @@ public abstract class GameTest
 
     protected static Text MakeText(Transform parent = null)
     {
-        Text text = Make<Text>();
+        Text text = LevelScene.NewText();
         text.transform.parent = parent;
         return text;
     }
