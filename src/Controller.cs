@@ -537,9 +537,10 @@ public class Controller : MonoBehaviour
   {
     if( PlayerPrefs.GetInt("eulaOK")==1)
       {
-        // The loop ends once the timer pauses, for example at death.
-        while(Timer.timer.isRunning())
+        // Logs while the timer runs, for as long as the hero lives.
+        while(!dead)
         {
+        if(Timer.timer.isRunning())
   GameAnalyticsSDK.GameAnalytics.NewDesignEvent("position:"+ SceneManager.GetActiveScene().name, transform_coordinates(transform.position.x, transform.position.y));
          
       yield return new WaitForSeconds(1.0f);

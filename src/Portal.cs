@@ -44,7 +44,8 @@ public class Portal : MonoBehaviour
             if (!other.isTrigger)
             {
                 float y_vel = other.gameObject.GetComponent<Rigidbody2D>().velocity.y;
-                if (!verticalPortal && right == other.GetComponent<Controller>().right
+                float x_vel = other.gameObject.GetComponent<Rigidbody2D>().velocity.x;
+                if (!verticalPortal && (other.tag == "Hero" ? right == other.GetComponent<Controller>().right : (x_vel > 0 && right) || (x_vel < 0 && !right))
                     || verticalPortal && ((y_vel > 0 && up) || (y_vel < 0 && !up)))
                 {
                     Vector2 size = other.GetComponent<Collider2D>().bounds.size;

@@ -13,6 +13,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
     public GameObject msgPanel;
     private static IStoreController m_StoreController;          // The Unity Purchasing system.
     private static IExtensionProvider m_StoreExtensionProvider; // The store-specific Purchasing subsystems.
+    private static Purchaser buyer;                             // The Purchaser the store's answers go to.
     private bool purchaseResult;
 
     private static string kProductIDRemoveAds = "removeads";
@@ -154,6 +155,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
     {
         // If the stores throw an unexpected exception, use try..catch to protect my logic here.
         purchaseResult = false;
+        buyer = this;
         try
         {
             // If Purchasing has been initialized ...
@@ -212,6 +214,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
         {
             // ... begin restoring purchases
             Debug.Log("RestorePurchases started ...");
+            buyer = this;
 
             // Fetch the Apple store-specific subsystem.
             var apple = m_StoreExtensionProvider.GetExtension<IAppleExtensions>();
@@ -258,6 +261,9 @@ public class Purchaser : MonoBehaviour, IStoreListener
 
     public PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs args)
     {
+        // The store keeps its first listener; the answer goes on to the Purchaser that asked.
+        if (buyer != this)
+            return buyer.ProcessPurchase(args);
         // A consumable product has been purchased by this user.
         if (String.Equals(args.purchasedProduct.definition.id, kProductIDConsumable, StringComparison.Ordinal))
         {
@@ -294,6 +300,11 @@ public class Purchaser : MonoBehaviour, IStoreListener
 
     public void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason)
     {
+        if (buyer != this)
+        {
+            buyer.OnPurchaseFailed(product, failureReason);
+            return;
+        }
         // A product purchase attempt did not succeed. Check failureReason for more detail. Consider sharing 
         // this reason with the user to guide their troubleshooting actions.
         textPanel.text = "Your purchase failed. Please try again later.";

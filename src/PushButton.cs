@@ -37,7 +37,7 @@ public class PushButton : MonoBehaviour
         {
             if (state == ButtonState.Idle)
             {
-                if(Door.State == ControlDoor.DoorStates.Closed)
+                if(Door.State == ControlDoor.DoorStates.Closed || Door.State == ControlDoor.DoorStates.Closing)
                 {
                     Door.ActivateOpen();
                 }

@@ -118,6 +118,8 @@ public class skinUnlocker : MonoBehaviour {
 
     private void UnlockSkin()
     {
+        button.interactable = true;
+        skinImage.material = null;
         buttonTextLocked.enabled = false;
         // Hides the child lock icon only for the skull-based skins.
         if(skinId != SkinId.PROMO && skinId != SkinId.MONEY && skinId != SkinId.AZTEC && skinId != SkinId.AZTEC2)

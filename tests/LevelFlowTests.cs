@@ -40,6 +40,7 @@ public class LevelFlowTests : GameTest
         Assert.False(level.pause.pauseScreen.activeSelf);
         Assert.Equal(1, Time.timeScale);
 
+        PlayerPrefs.SetInt("consecutiveResets", 2);
         level = new Level(initialTime: 1);
         Host.Frames(2, 0.5f);
         Assert.Equal(0, Time.timeScale);
@@ -75,8 +76,7 @@ public class LevelFlowTests : GameTest
     public void TwoTimeOutsInARowReloadAndTheThirdOffersExtraTime()
     {
         Assert.True(TimesOut(new Level(initialTime: 1)));
-        new Level().pause.resetLevel();
-        Assert.Equal(2, PlayerPrefs.GetInt("consecutiveResets"));
+        Assert.True(TimesOut(new Level(initialTime: 1)));
         var level = new Level(initialTime: 1);
         Assert.False(TimesOut(level));
         Assert.True(level.manager.extraTimePanel.activeSelf);

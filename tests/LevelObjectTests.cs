@@ -67,6 +67,8 @@ public class LevelObjectTests : GameTest
         Move(door);
         button.gameObject.SendMessage("OnTriggerExit2D", Touch("Hero"));
         Assert.Equal((ControlDoor.DoorStates.Closing, PushButton.ButtonState.Idle), (door.State, button.state));
+        button.gameObject.SendMessage("OnTriggerEnter2D", Touch("Hero"));
+        Assert.Equal(ControlDoor.DoorStates.Opening, door.State);
 
         (button, door) = Door(ControlDoor.DoorTypes.OnOff);
         foreach (ControlDoor.DoorStates state in new[] { ControlDoor.DoorStates.Open, ControlDoor.DoorStates.Closed })
@@ -119,20 +121,31 @@ public class LevelObjectTests : GameTest
     {
         var level = new Level();
         Portal portal = Make<Portal>();
-        portal.right = true;
-        portal.keepVelocity = true;
         portal.Sibling = new GameObject("Sibling");
         portal.Sibling.transform.position = new Vector3(10, 0);
-        level.hero.transform.position = new Vector3(0, 2);
-        level.body.velocity = new Vector2(3, 0);
+        CrossPlatformInputManager.SetAxis("Horizontal", -1);
         Host.Frame();
+        level.hero.transform.position = new Vector3(0, 2);
+        level.body.velocity = new Vector2(-3, 0);
         portal.gameObject.SendMessage("OnTriggerEnter2D", level.hero.GetComponent<BoxCollider2D>());
         GameObject clone = Clone(portal);
         Assert.Equal("Hero", clone.name);
-        Assert.Equal((9.75f, 2f, 3f), (clone.transform.position.x, clone.transform.position.y, clone.GetComponent<Rigidbody2D>().velocity.x));
-        Assert.True(clone.GetComponent<Controller>().right);
+        Assert.Equal((10.25f, 2f, 0f), (clone.transform.position.x, clone.transform.position.y, clone.GetComponent<Rigidbody2D>().velocity.x));
+        Assert.False(clone.GetComponent<Controller>().right);
         portal.gameObject.SendMessage("OnTriggerExit2D", level.hero.GetComponent<BoxCollider2D>());
         Assert.True(level.hero == null);
+
+        Portal right = Make<Portal>();
+        right.right = right.keepVelocity = true;
+        right.Sibling = new GameObject("Sibling");
+        right.Sibling.transform.position = new Vector3(-10, 0);
+        Host.Frame();
+        Rigidbody2D box = Make<Rigidbody2D>("Object", typeof(BoxCollider2D));
+        box.velocity = new Vector2(2, 0);
+        right.gameObject.SendMessage("OnTriggerEnter2D", box.GetComponent<BoxCollider2D>());
+        box.transform.position = new Vector3(1, 0);
+        Host.Frame();
+        Assert.Equal((-9f, 2f), (Clone(right).transform.position.x, Clone(right).GetComponent<Rigidbody2D>().velocity.x));
 
         Portal down = Make<Portal>();
         down.verticalPortal = true;
@@ -158,6 +171,7 @@ public class LevelObjectTests : GameTest
             teleport.pair.transform.position = new Vector3(5, 5);
             Rigidbody2D hero = Make<Rigidbody2D>("Hero", typeof(SpriteRenderer), typeof(BoxCollider2D));
             hero.GetComponent<SpriteRenderer>().size = new Vector2(2, 4);
+            hero.transform.localScale = new Vector3(-1, 1, 1);
             hero.velocity = new Vector2(1, 1);
             teleport.gameObject.SendMessage("OnTriggerEnter2D", hero.GetComponent<BoxCollider2D>());
             Assert.Equal((4f, 7f), (hero.transform.position.x, hero.transform.position.y));

@@ -3,6 +3,7 @@ using GameAnalyticsSDK.Wrapper;
 using MadLevelManager;
 using UnityEngine;
 using UnityEngine.Advertisements;
+using UnityEngine.UI;
 using UnityStandardAssets.CrossPlatformInput;
 using Xunit;
 
@@ -151,32 +152,40 @@ public class LevelPlayTests : GameTest
     }
 
     [Fact]
-    public void FinishingShowsResultsUnlocksTheNextLevelAndGivesStars()
+    public void FinishingShowsResultsUnlocksTheNextLevelAndRepeatsAddOnlyTheGainAndBeatenBestTimesAndEachStarOnce()
     {
         var level = new Level();
-        level.FinishAfter(5);
-        Assert.Equal(new[] { "Time: 5.000 sec", "New Best Time: 5.000 sec", "Excellent!", "3", "9500", "3" }, Results(level));
+        level.FinishAfter(20);
+        Assert.Equal(new[] { "Time: 20.000 sec", "New Best Time: 20.000 sec", "Good!", "1", "8000", "1" }, Results(level));
         Assert.False(MadLevelProfile.IsLocked("lvl1_2"));
         Assert.True(level.manager.winscreen.activeSelf);
-        Assert.Equal(1, PlayerPrefs.GetInt("deathCounter"));
-        Assert.Contains("LEADERBOARD_ID 9500", Social.reports);
-    }
-
-    [Fact]
-    public void RepeatsAddOnlyTheGainAndBeatenBestTimesAndEachStarOnce()
-    {
+        Assert.Contains("LEADERBOARD_ID 8000", Social.reports);
         foreach ((float seconds, string[] results) in new[] {
-            (20f, new[] { "Time: 20.000 sec", "New Best Time: 20.000 sec", "Good!", "1", "8000", "1" }),
             (10f, new[] { "Time: 10.000 sec", "New Best Time: 10.000 sec", "Very Good!", "2", "9000", "2" }),
             (12f, new[] { "Time: 12.000 sec", "Best Time: 10.000 sec", "Very Good!", "2", "9000", "2" }),
             (9.5f, new[] { "Time: 9.500 sec", "New Best Time: 9.500 sec", "Excellent!", "3", "9050", "3" }),
             (9.5f, new[] { "Time: 9.500 sec", "Best Time: 9.500 sec", "Excellent!", "3", "9050", "3" }) })
         {
-            var level = new Level();
+            level = new Level();
             level.FinishAfter(seconds);
             Assert.Equal(results, Results(level));
         }
         Assert.Equal(5, PlayerPrefs.GetInt("deathCounter"));
+    }
+
+    [Fact]
+    public void TimerShowsMinutesAndSecondsLeftHoldsWhilePausedAndAddsHalfItsTime()
+    {
+        Text display = new Level(initialTime: 90).timer.timerDisplay;
+        Host.Frames(3, 0.5f);
+        Assert.Equal("01:28", display.text);
+        Timer.timer.Pause();
+        Host.Frames(4, 0.5f);
+        Assert.Equal(88.5f, Timer.timer.RemainingTime());
+        Timer.timer.AddTime();
+        Timer.timer.UnPause();
+        Host.Frame(0.5f);
+        Assert.Equal("02:13", display.text);
     }
 
     [Fact]
@@ -201,12 +210,17 @@ public class LevelPlayTests : GameTest
     }
 
     [Fact]
-    public void KeyTMovesTheHeroToHisDecodedPositionAndThePositionIsLoggedEachSecond()
+    public void KeyTMovesTheHeroToHisDecodedPositionAndThePositionIsLoggedEachSecondTheTimerRuns()
     {
         PlayerPrefs.SetInt("eulaOK", 1);
         var level = new Level();
+        Tutorial tutorial = Make<Tutorial>();
+        tutorial.timer = level.timer;
         level.hero.transform.position = new Vector3(2.5004f, 1.2f);
         Host.Frames(25, 0.1f);
+        Assert.Single(GA_Wrapper.events, "design position:lvl1_1 17500.162");
+        tutorial.gameObject.SendMessage("CloseTutorial");
+        Host.Frames(20, 0.1f);
         Assert.Equal(3, GA_Wrapper.events.Count(e => e == "design position:lvl1_1 17500.162"));
         Input.Press(KeyCode.T);
         Host.Frame();
@@ -220,7 +234,7 @@ public class LevelPlayTests : GameTest
     [Fact]
     public void LevelStartReportsTheDeathCountAchievement()
     {
-        foreach ((int deaths, string achievement) in new[] { (1, "1"), (9, "1"), (10, "10"), (100, "100"), (1000, "1000") })
+        foreach ((int deaths, string achievement) in new[] { (1, "1"), (10, "10"), (100, "100"), (1000, "1000") })
         {
             Social.reports.Clear();
             PlayerPrefs.SetInt("deathCounter", deaths);

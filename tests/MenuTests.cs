@@ -124,16 +124,19 @@ public class MenuTests : GameTest
         Host.Frame();
         joystick.OnPointerDown(new PointerEventData { position = new Vector2(500, 100) });
         Assert.True(joystick.pointImage.GetComponent<Image>().enabled);
-        foreach ((float x, float axis) in new[] { (510f, 0f), (520f, 1f), (530f, 1f), (500f, -1f) })
+        foreach ((float x, float axis) in new[] { (510f, 0f), (520f, 1f), (500f, -1f), (550f, 1f) })
         {
             joystick.OnDrag(new PointerEventData { position = new Vector2(x, 100) });
             Assert.Equal(axis, CrossPlatformInputManager.GetAxis("Horizontal"));
         }
         Host.Frames(10, 0.1f);
-        Assert.Equal(-3, level.hero.transform.position.x, 3);
+        Assert.Equal(3, level.hero.transform.position.x, 3);
         joystick.OnPointerUp(new PointerEventData());
         Assert.Equal(0, CrossPlatformInputManager.GetAxis("Horizontal"));
         Assert.False(joystick.pointImage.GetComponent<Image>().enabled);
+        joystick.OnPointerDown(new PointerEventData { position = new Vector2(500, 100) });
+        joystick.OnDrag(new PointerEventData { position = new Vector2(530, 100) });
+        Assert.Equal(1, CrossPlatformInputManager.GetAxis("Horizontal"));
     }
 
     [Fact]

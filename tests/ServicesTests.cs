@@ -101,6 +101,8 @@ public class ServicesTests : GameTest
         Assert.Equal(0, PlayerPrefs.GetInt("proVersion"));
         Assert.Empty(GA_Wrapper.events);
 
+        SceneManager.LoadScene("mainMenu");
+        store = NewStore();
         UnityPurchasing.testPays = true;
         store.BuyRemoveAds();
         Assert.Equal("Thanks for your purchase", store.textPanel.text);

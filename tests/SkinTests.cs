@@ -55,19 +55,21 @@ public class SkinTests : GameTest
         Host.Frame();
         Assert.Equal("open 1 1", State(original));
         Assert.Equal("open 0.85 0.5", State(egypt));
+        PayForRemoveAds();
+        Host.Frame();
+        Assert.Equal("open 0.85 0.5 lock", State(money));
     }
 
     [Fact]
-    public void PromoAndMoneySkinsFollowTheStore()
+    public void PromoSkinFollowsTheStore()
     {
         PayForRemoveAds();
         var controller = (IStoreController)typeof(Purchaser).GetField("m_StoreController", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
         controller.InitiatePurchase(controller.products.WithID("cyprus_special_skin"));
         NewStore();
-        skinUnlocker promo = SkinButton(SkinId.PROMO), money = SkinButton(SkinId.MONEY);
+        skinUnlocker promo = SkinButton(SkinId.PROMO);
         Host.Frame();
         Assert.Equal("open 0.85 0.5 lock", State(promo));
-        Assert.Equal("open 0.85 0.5 lock", State(money));
     }
 
     [Fact]

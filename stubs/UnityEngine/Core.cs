@@ -112,7 +112,8 @@ namespace UnityEngine
     public struct Bounds
     {
         public Vector3 center, size;
-        public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
+        // An axis-aligned box: a mirrored object's size is not negative.
+        public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = new Vector3(Math.Abs(size.x), Math.Abs(size.y), Math.Abs(size.z)); }
     }
 
     public struct Color

@@ -93,8 +93,10 @@ namespace UnityStandardAssets.CrossPlatformInput
 
 		public void OnPointerDown(PointerEventData data)
 		{
-            // Each touch sets a new origin, so dragging is measured from where the finger lands.
+            // Each touch sets a new origin, so dragging is measured from where the finger lands,
+            // and so is the reference for a flip.
             m_StartPos = new Vector3(data.position.x, data.position.y ,0);
+            oldx = 0;
 
             Vector3 tmp = Camera.main.ScreenToWorldPoint(new Vector3(data.position.x, data.position.y, 0));
             pointImage.transform.position = new Vector3(tmp.x, tmp.y, 0);
@@ -143,8 +145,7 @@ namespace UnityStandardAssets.CrossPlatformInput
             }
             var newPos2 = new Vector3(newPos.x, newPos.y, newPos.z);
 
-            // The axis is only ever driven to 1 or -1 here and never to values between; oldx is
-            // not reset between touches.
+            // The axis is only ever driven to 1 or -1 here and never to values between.
             UpdateVirtualAxes2(newPos.x);
 
             // The marker follows x only; y stays at the touch origin.
