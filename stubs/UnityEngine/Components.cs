@@ -10,6 +10,14 @@ namespace UnityEngine
         public Vector2 velocity;
         public bool isKinematic;
         public void AddForce(Vector2 force) { velocity += force * 0.02f; }
+
+        // As in the engine, a clone's body starts at rest.
+        internal override Component Copy()
+        {
+            var body = (Rigidbody2D)base.Copy();
+            body.velocity = Vector2.zero;
+            return body;
+        }
     }
 
     public class Collider2D : Behaviour

@@ -166,7 +166,6 @@ namespace UnityEngine
             {
                 Component k = c.Copy();
                 k.awoken = k.started = false;
-                if (k is Rigidbody2D body) body.velocity = Vector2.zero; // a clone's body starts at rest
                 g.Attach(k);
                 map[c] = k;
             }
