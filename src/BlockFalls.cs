@@ -14,8 +14,9 @@ public class blockfalls : MonoBehaviour {
 
     void OnCollisionEnter2D(Collision2D other)
     {
-        // Only a hard landing (faster than 5 units/s downward) plays the sound.
-        if (GetComponent<Rigidbody2D>().velocity.y < -5)
+        // Only a hard landing (closing faster than 5 units/s vertically) plays the sound. The body's
+        // own velocity is already resolved by the contact, so the collision's relative one is read.
+        if (Mathf.Abs(other.relativeVelocity.y) > 5)
         {
             GetComponent<AudioSource>().Play();
         }

@@ -535,7 +535,7 @@ public class Controller : MonoBehaviour
   /// </summary>
   IEnumerator everySecond()
   {
-    if( PlayerPrefs.GetInt("eulaOK")==1)
+    if( PlayerPrefs.GetInt("eulaAccept")==1)
       {
         // Logs while the timer runs, for as long as the hero lives.
         while(!dead)

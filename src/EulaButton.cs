@@ -15,8 +15,8 @@ public class EulaButton : MonoBehaviour {
 
     public void Accept()
     {
-        // eulaOK records that a choice was made at all; eulaAccept holds the answer, and analytics
-        // below checks only eulaOK.
+        // eulaOK records that a choice was made at all; eulaAccept holds the answer, which every
+        // analytics call checks.
         PlayerPrefs.SetInt("eulaOK", 1);
         PlayerPrefs.SetInt("eulaAccept", 1);
         SceneManager.LoadScene("mainMenu");

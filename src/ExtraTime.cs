@@ -52,14 +52,17 @@ public class ExtraTime : MonoBehaviour {
         Timer.timer.AddTime();
         PlayerPrefs.SetInt("consecutiveResets", 0);
         transform.parent.parent.gameObject.SetActive(false);
-        GameAnalytics.NewBusinessEvent("USD", 4, "Ad", "TimeExtAd", "RewardedAd");
+        if (PlayerPrefs.GetInt("eulaAccept") == 1)
+        {
+            GameAnalytics.NewBusinessEvent("USD", 4, "Ad", "TimeExtAd", "RewardedAd");
+        }
 
 
     }
 
     public void resetLevel()
     {
-        if (PlayerPrefs.GetInt("eulaOK") == 1)
+        if (PlayerPrefs.GetInt("eulaAccept") == 1)
         {
             GameAnalytics.NewProgressionEvent(GAProgressionStatus.Fail, SceneManager.GetActiveScene().name, "RESET_BUTTON");
         }

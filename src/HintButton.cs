@@ -68,8 +68,8 @@ public class HintButton : MonoBehaviour {
         // Decrements from the current count, so two quick taps can each spend a hint.
         hints.SetAvailableHints(hints.GetAvailableHints() - 1);
 
-        // Analytics events are sent only once the licence screen has been answered.
-        if (PlayerPrefs.GetInt("eulaOK") == 1)
+        // Analytics events are sent only once the licence has been accepted.
+        if (PlayerPrefs.GetInt("eulaAccept") == 1)
         {
             GameAnalyticsSDK.GameAnalytics.NewBusinessEvent("USD", 4, "Ad", "HintAd", "RewardedAd");
             GameAnalyticsSDK.GameAnalytics.NewDesignEvent("Hint:" + SceneManager.GetActiveScene().name, 1);

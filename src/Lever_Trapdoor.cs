@@ -6,6 +6,7 @@ public class Lever_Trapdoor : MonoBehaviour
     public Sprite LeverRight;
     public Sprite LeverLeft;
     bool open;
+    bool heroNear;
     public GameObject TrapDoor;
 
     // Use this for initialization
@@ -17,6 +18,12 @@ public class Lever_Trapdoor : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        // The button is read once a frame; the trigger callbacks run once per physics step, which
+        // a frame may hold none or several of.
+        if (heroNear && CrossPlatformInputManager.GetButtonDown("Action"))
+        {
+            Use();
+        }
     }
 
     public void Use()
@@ -38,10 +45,15 @@ public class Lever_Trapdoor : MonoBehaviour
     {
         if (other.tag == "Hero")
         {
-            if (CrossPlatformInputManager.GetButtonDown("Action"))
-            {
-                Use();
-            }
+            heroNear = true;
+        }
+    }
+
+    void OnTriggerExit2D(Collider2D other)
+    {
+        if (other.tag == "Hero")
+        {
+            heroNear = false;
         }
     }
 }

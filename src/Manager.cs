@@ -37,9 +37,9 @@ public class Manager : MonoBehaviour {
         // analytics, the ad counter and the timer checks.
         if (sceneName.Contains("lvl"))
         {
-            // Analytics events are only sent once the player has accepted the EULA (eulaOK == 1);
+            // Analytics events are only sent once the player has accepted the EULA (eulaAccept == 1);
             // the same check guards every analytics call here.
-            if (PlayerPrefs.GetInt("eulaOK") == 1)
+            if (PlayerPrefs.GetInt("eulaAccept") == 1)
             {
                 GameAnalytics.NewProgressionEvent(GAProgressionStatus.Start, sceneName);
 
@@ -78,7 +78,7 @@ public class Manager : MonoBehaviour {
             yield return null;
         }
         Advertisement.Show("rewardedVideo");
-        if (PlayerPrefs.GetInt("eulaOK") == 1)
+        if (PlayerPrefs.GetInt("eulaAccept") == 1)
         {
             GameAnalytics.NewBusinessEvent("USD", 4, "Ad", "PassiveAd", "RewardedAd");
         }
@@ -91,7 +91,7 @@ public class Manager : MonoBehaviour {
             if (Input.GetKeyDown(KeyCode.R) || Input.GetKeyDown(KeyCode.KeypadEnter))
             {
                 timer.Pause();
-                if (PlayerPrefs.GetInt("eulaOK") == 1)
+                if (PlayerPrefs.GetInt("eulaAccept") == 1)
                 {
                     GameAnalytics.NewProgressionEvent(GAProgressionStatus.Fail, sceneName, "RESET_BUTTON");
                 }
@@ -106,7 +106,8 @@ public class Manager : MonoBehaviour {
             // Freezes the game through the static pause so the player cannot move while a reload
             // or the extra-time panel is pending.
             Pause.pauseEnable();
-            if (PlayerPrefs.GetInt("eulaOK") == 1)
+            // One fail event per time-out: none while the extra-time panel is already up.
+            if (PlayerPrefs.GetInt("eulaAccept") == 1 && !extraTimePanel.activeSelf)
             {
                 GameAnalytics.NewProgressionEvent(GAProgressionStatus.Fail, sceneName, "RESET_TIME");
             }
@@ -200,7 +201,7 @@ public class Manager : MonoBehaviour {
             
         }
 
-        if (PlayerPrefs.GetInt("eulaOK") == 1)
+        if (PlayerPrefs.GetInt("eulaAccept") == 1)
         {
             // Elapsed time is sent in tenths of a second, for example 12.34 s is sent as 123.
             GameAnalytics.NewProgressionEvent(GAProgressionStatus.Complete, sceneName, (int)(timer.ElapsedTime() * 10));

@@ -19,11 +19,12 @@ public class MenuMusic : MonoBehaviour {
 
     void Update()
     {
-        // Any scene whose name contains lvl stops the music and clears the flag, so the next menu
-        // scene starts a fresh copy.
+        // Any scene whose name contains lvl stops the music, clears the flag and destroys this
+        // copy, so the next menu scene starts a fresh one.
         if (Application.loadedLevelName.Contains("lvl")) {
             GetComponent<AudioSource>().Stop();
             AudioBegin = false;
+            Destroy(gameObject);
         }
     }
 }

@@ -70,7 +70,7 @@ public class Pause : MonoBehaviour {
         // A manual reset also counts toward consecutiveResets, so it brings the extra-time offer
         // closer.
         PlayerPrefs.SetInt("consecutiveResets", PlayerPrefs.GetInt("consecutiveResets") + 1);
-        if (PlayerPrefs.GetInt("eulaOK") == 1)
+        if (PlayerPrefs.GetInt("eulaAccept") == 1)
         {
             GameAnalytics.NewProgressionEvent(GAProgressionStatus.Fail, SceneManager.GetActiveScene().name, "RESET_BUTTON");
         }
@@ -95,7 +95,7 @@ public class Pause : MonoBehaviour {
     public void LevelMenu()
     {
         PlayerPrefs.SetInt("consecutiveResets", 0);
-        if (PlayerPrefs.GetInt("eulaOK") == 1)
+        if (PlayerPrefs.GetInt("eulaAccept") == 1)
         {
             GameAnalytics.NewProgressionEvent(GAProgressionStatus.Fail, SceneManager.GetActiveScene().name, "MAIN_MENU", timer.ElapsedTime().ToString());
         }

@@ -17,7 +17,10 @@ public class PopupActions : MonoBehaviour
     public void RateUs()
     {
         PlayerPrefs.SetInt("ratePopup", 1);
-        GameAnalytics.NewDesignEvent("Rate", 1);
+        if (PlayerPrefs.GetInt("eulaAccept") == 1)
+        {
+            GameAnalytics.NewDesignEvent("Rate", 1);
+        }
         Application.OpenURL("https://play.google.com/store/apps/details?id=com.brinolio.projectd");
         this.transform.parent.gameObject.SetActive(false);
     }

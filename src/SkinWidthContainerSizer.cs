@@ -13,12 +13,13 @@ public class SkinWidthContainerSizer : MonoBehaviour {
         {
             if(transform.GetChild(i).tag == "Skin" && transform.GetChild(i).gameObject.activeSelf)
             {
-                skinCount++;
+                // Slots follow the skin's enum index, so the width reaches the last active skin's slot.
+                skinCount = Mathf.Max(skinCount, (int)transform.GetChild(i).GetComponentInChildren<skinUnlocker>().skinId + 1);
             }
         }
         RectTransform rectTransform = GetComponent<RectTransform>();
-        // Each active skin takes 20% of screen width plus 30 px; for example 5 skins at 1000 px
-        // gives 5*200 + 5*30 = 1150.
+        // Each slot takes 20% of screen width plus 30 px; for example 5 slots at 1000 px gives
+        // 5*200 + 5*30 = 1150.
         float newWidth = Camera.main.pixelWidth * widthpercentage * skinCount + skinSpacing * skinCount;
         rectTransform.sizeDelta = new Vector2(newWidth, rectTransform.sizeDelta.y);
 

@@ -43,7 +43,7 @@ public class StarSystem : MonoBehaviour
 
             #region timers for events
             // Analytics events are sent only after the player has accepted the EULA.
-            if (PlayerPrefs.GetInt("eulaOK") == 1)
+            if (PlayerPrefs.GetInt("eulaAccept") == 1)
             {
                 // Strictly less than: a run of exactly time3star earns two skulls, and one of
                 // exactly time2star earns one.
@@ -99,7 +99,7 @@ public class StarSystem : MonoBehaviour
 
                 // Example: old best rated 1 skull, new run rated 3, so difference is 2.
                 float difference = newTime - oldTime;
-                if (PlayerPrefs.GetInt("eulaOK") == 1)
+                if (PlayerPrefs.GetInt("eulaAccept") == 1)
                 {
                     GameAnalyticsSDK.GameAnalytics.NewDesignEvent("skulls",difference);
                 }

@@ -18,8 +18,8 @@ public class Teleport : MonoBehaviour {
 
 
 	/// <summary>
-	/// Moves heroes and tagged objects to the paired portal, offset by half their size so they come
-	/// out beside it.
+	/// Moves heroes and tagged objects to the paired portal, offset by half their size and half the
+	/// pair's so they come out beside it.
 	/// </summary>
 	void OnTriggerEnter2D(Collider2D other)
 	{
@@ -29,10 +29,12 @@ public class Teleport : MonoBehaviour {
 			Vector2 targetPosition = new Vector2(pair.transform.position.x, pair.transform.position.y);
 			// Needs a Renderer and a Rigidbody2D on the entering object.
 			Vector2 itemSize = other.GetComponent<Renderer>().bounds.size;
+			// The pair's own trigger is cleared too, so the object comes out beside it, not inside.
+			Vector2 pairSize = pair.GetComponent<Collider2D>().bounds.size;
 
 			if (right)
 			{
-				targetPosition += new Vector2(itemSize.x/2, 0);
+				targetPosition += new Vector2((itemSize.x+pairSize.x)/2, 0);
 				if (!keepMomentum)
 				{
 					// With keepMomentum off, velocity is cleared whichever side the exit is on.
@@ -40,7 +42,7 @@ public class Teleport : MonoBehaviour {
 				}
 			}else
 			{
-				targetPosition += new Vector2(-itemSize.x/2, 0);
+				targetPosition += new Vector2(-(itemSize.x+pairSize.x)/2, 0);
 				if (!keepMomentum)
 				{
 					other.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
@@ -50,14 +52,14 @@ public class Teleport : MonoBehaviour {
 
 			if (up)
 			{
-				targetPosition += new Vector2(0, itemSize.y/2);
+				targetPosition += new Vector2(0, (itemSize.y+pairSize.y)/2);
 				if (!keepMomentum)
 				{
 					other.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
 				}
 			}else
 			{
-				targetPosition += new Vector2(0, -itemSize.y/2);
+				targetPosition += new Vector2(0, -(itemSize.y+pairSize.y)/2);
 				if (!keepMomentum)
 				{
 					other.GetComponent<Rigidbody2D>().velocity = Vector2.zero;

@@ -43,7 +43,7 @@ public class Timer : MonoBehaviour{
   void RunBackwards()
   {
       // Counts down from InitialTime. It can go below zero, and nothing here stops the run then.
-      time -= Time.deltaTime*Time.timeScale;
+      time -= Time.deltaTime;
   }
 
   public void Pause()

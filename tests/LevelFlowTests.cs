@@ -1,3 +1,5 @@
+using System.Linq;
+using GameAnalyticsSDK.Wrapper;
 using MadLevelManager;
 using UnityEngine;
 using UnityEngine.Advertisements;
@@ -51,15 +53,20 @@ public class LevelFlowTests : GameTest
     [Fact]
     public void ResetButtonsAndKeysReloadTheLevel()
     {
-        PlayerPrefs.SetInt("eulaOK", 1);
+        PlayerPrefs.SetInt("eulaAccept", 1);
         var level = new Level();
         level.pause.resetLevel();
         Assert.True(level.timer == null);
         Assert.Equal(1, PlayerPrefs.GetInt("consecutiveResets"));
-        Assert.Contains("progression Fail lvl1_1 RESET_BUTTON", GameAnalyticsSDK.Wrapper.GA_Wrapper.events);
+        Assert.Contains("progression Fail lvl1_1 RESET_BUTTON", GA_Wrapper.events);
 
+        // Declined: no analytics from the extra-time panel's buttons or the keys.
+        Make<EulaButton>().Decline();
+        GA_Wrapper.events.Clear();
         level = new Level();
-        ExtraTimeButton(level).resetLevel();
+        ExtraTime button = ExtraTimeButton(level);
+        button.AddTime();
+        button.resetLevel();
         Assert.True(level.timer == null);
         foreach (KeyCode key in new[] { KeyCode.R, KeyCode.KeypadEnter })
         {
@@ -70,16 +77,19 @@ public class LevelFlowTests : GameTest
             Assert.True(level.timer == null);
             Assert.Equal("lvl1_1", Scene());
         }
+        Assert.Empty(GA_Wrapper.events);
     }
 
     [Fact]
     public void TwoTimeOutsInARowReloadAndTheThirdOffersExtraTime()
     {
+        PlayerPrefs.SetInt("eulaAccept", 1);
         Assert.True(TimesOut(new Level(initialTime: 1)));
         Assert.True(TimesOut(new Level(initialTime: 1)));
         var level = new Level(initialTime: 1);
         Assert.False(TimesOut(level));
         Assert.True(level.manager.extraTimePanel.activeSelf);
+        Assert.Equal(3, GA_Wrapper.events.Count(e => e.EndsWith("RESET_TIME")));
 
         foreach (System.Action<Level> leave in new System.Action<Level>[] { l => l.pause.NextLevel(), l => l.pause.LevelMenu(), l => l.pause.LevelMenuFromWin() })
         {
@@ -93,6 +103,7 @@ public class LevelFlowTests : GameTest
     public void ExtraTimeAfterARewardedAdOrAtOnceForRemoveAds()
     {
         PlayerPrefs.SetInt("consecutiveResets", 2);
+        PlayerPrefs.SetInt("eulaAccept", 1);
         var level = new Level(initialTime: 10);
         Host.Frames(20, 1);
         ExtraTime button = ExtraTimeButton(level);
@@ -102,7 +113,7 @@ public class LevelFlowTests : GameTest
         Assert.False(level.manager.extraTimePanel.activeSelf);
         Assert.True(level.pause.pauseScreen.activeSelf);
         Assert.Equal(0, PlayerPrefs.GetInt("consecutiveResets"));
-        Assert.Contains("business USD 4 Ad TimeExtAd RewardedAd", GameAnalyticsSDK.Wrapper.GA_Wrapper.events);
+        Assert.Contains("business USD 4 Ad TimeExtAd RewardedAd", GA_Wrapper.events);
 
         PayForRemoveAds();
         level.manager.extraTimePanel.SetActive(true);

@@ -105,13 +105,19 @@ public class LevelObjectTests : GameTest
         Host.Frame();
         lever.gameObject.SendMessage("OnTriggerStay2D", Touch("Hero"));
         Assert.False(lever.TrapDoor.activeSelf);
-        foreach (bool active in new[] { true, false })
+        // One toggle a press, whether the frame holds no physics step or two.
+        foreach (int steps in new[] { 0, 2 })
         {
             CrossPlatformInputManager.SetButtonDown("Action");
-            lever.gameObject.SendMessage("OnTriggerStay2D", Touch("Hero"));
+            for (int i = 0; i < steps; i++)
+                lever.gameObject.SendMessage("OnTriggerStay2D", Touch("Hero"));
             Host.Frame();
-            Assert.Equal(active, lever.TrapDoor.activeSelf);
+            Assert.Equal(steps == 0, lever.TrapDoor.activeSelf);
         }
+        lever.gameObject.SendMessage("OnTriggerExit2D", Touch("Hero"));
+        CrossPlatformInputManager.SetButtonDown("Action");
+        Host.Frame();
+        Assert.False(lever.TrapDoor.activeSelf);
     }
 
     static GameObject Clone(Portal portal) { return (GameObject)typeof(Portal).GetField("Other", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(portal); }
@@ -167,14 +173,14 @@ public class LevelObjectTests : GameTest
             Teleport teleport = Make<Teleport>();
             teleport.up = true;
             teleport.keepMomentum = keepMomentum;
-            teleport.pair = new GameObject("Pair");
+            teleport.pair = new GameObject("Pair", typeof(BoxCollider2D));
             teleport.pair.transform.position = new Vector3(5, 5);
             Rigidbody2D hero = Make<Rigidbody2D>("Hero", typeof(SpriteRenderer), typeof(BoxCollider2D));
             hero.GetComponent<SpriteRenderer>().size = new Vector2(2, 4);
             hero.transform.localScale = new Vector3(-1, 1, 1);
             hero.velocity = new Vector2(1, 1);
             teleport.gameObject.SendMessage("OnTriggerEnter2D", hero.GetComponent<BoxCollider2D>());
-            Assert.Equal((4f, 7f), (hero.transform.position.x, hero.transform.position.y));
+            Assert.Equal((3.5f, 7.5f), (hero.transform.position.x, hero.transform.position.y));
             Assert.Equal(keepMomentum ? 1 : 0, hero.velocity.x);
         }
     }
@@ -234,9 +240,9 @@ public class LevelObjectTests : GameTest
 
         foreach ((float speed, bool plays) in new[] { (5f, false), (6f, true) })
         {
+            // The contact has already stopped the block when the engine reports it.
             Rigidbody2D block = Make<Rigidbody2D>("Object", typeof(AudioSource), typeof(blockfalls));
-            block.velocity = new Vector2(0, -speed);
-            block.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(hero.gameObject));
+            block.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(hero.gameObject) { relativeVelocity = new Vector2(0, speed) });
             Assert.Equal(plays, block.GetComponent<AudioSource>().isPlaying);
         }
     }

@@ -200,9 +200,10 @@ public class LevelPlayTests : GameTest
     [Fact]
     public void AnalyticsGoOnlyAfterTheEulaWithTenthsOfASecond()
     {
+        Make<EulaButton>().Decline();
         new Level().FinishAfter(12.5f);
         Assert.Empty(GA_Wrapper.events);
-        PlayerPrefs.SetInt("eulaOK", 1);
+        PlayerPrefs.SetInt("eulaAccept", 1);
         PlayerPrefs.SetInt("skinId", 2);
         new Level().FinishAfter(4.5f);
         Assert.Equal(new[] { "progression Start lvl1_1", "design Skin:2 1", "design skulls 1", "progression Complete lvl1_1 45" },
@@ -212,7 +213,7 @@ public class LevelPlayTests : GameTest
     [Fact]
     public void KeyTMovesTheHeroToHisDecodedPositionAndThePositionIsLoggedEachSecondTheTimerRuns()
     {
-        PlayerPrefs.SetInt("eulaOK", 1);
+        PlayerPrefs.SetInt("eulaAccept", 1);
         var level = new Level();
         Tutorial tutorial = Make<Tutorial>();
         tutorial.timer = level.timer;

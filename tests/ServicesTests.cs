@@ -51,7 +51,7 @@ public class ServicesTests : GameTest
     public void HintButtonShowsTheLevelsHintAfterAnAdAndSpendsOne()
     {
         SceneManager.LoadScene("lvl1_3");
-        PlayerPrefs.SetInt("eulaOK", 1);
+        PlayerPrefs.SetInt("eulaAccept", 1);
         (HintButton button, Text count, Text hint) = NewHintButton();
         Assert.Equal("5", count.text);
         button.DisplayHint();
@@ -75,6 +75,7 @@ public class ServicesTests : GameTest
         Assert.Equal("0", count.text);
 
         PlayerPrefs.SetInt("hints", 1);
+        PlayerPrefs.SetInt("eulaOK", 1);
         button.DisplayHint();
         Assert.Equal("0", count.text);
         Assert.Empty(GA_Wrapper.events);
@@ -149,6 +150,7 @@ public class ServicesTests : GameTest
     [Fact]
     public void PopupButtonsCloseTheirPopupAndDoTheirPart()
     {
+        PlayerPrefs.SetInt("eulaAccept", 1);
         foreach (string action in new[] { "closePopup", "RateUs", "closeRateUs", "closeHintPopup" })
         {
             Time.timeScale = 0;

@@ -88,7 +88,7 @@ public class SkinTests : GameTest
         Host.Frame();
         var medieval = (RectTransform)container.transform.GetChild(0);
         Assert.Equal((200, 690), (medieval.sizeDelta.x, medieval.localPosition.x));
-        Assert.Equal(460, ((RectTransform)container.transform).sizeDelta.x);
+        Assert.Equal(920, ((RectTransform)container.transform).sizeDelta.x);
     }
 
     [Fact]

@@ -32,6 +32,9 @@ namespace UnityEngine
     public class Collision2D
     {
         public GameObject gameObject;
+        // The other body's velocity relative to this one's, as it was before the contact resolved
+        // both; the host sets it.
+        public Vector2 relativeVelocity;
         public Collision2D(GameObject gameObject) { this.gameObject = gameObject; }
     }
 

@@ -63,6 +63,7 @@ namespace UnityEngine
         public static float Floor(float f) { return (float)Math.Floor(f); }
         public static float Abs(float f) { return Math.Abs(f); }
         public static int Clamp(int value, int min, int max) { return Math.Max(min, Math.Min(max, value)); }
+        public static int Max(int a, int b) { return Math.Max(a, b); }
     }
 
     public static class Random
