@@ -43,7 +43,7 @@ public class Teleportal : MonoBehaviour {
         }
     }
 
-    void OnTriggetExit2D(Collider2D other)
+    void OnTriggerExit2D(Collider2D other)
     {
         
         
