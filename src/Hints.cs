@@ -15,7 +15,7 @@ public class Hints : MonoBehaviour {
     /// <summary>
     /// Rows are level name then hint text. Levels with no row get an empty string.
     /// </summary>
-    string[,] array2D = new string[,]
+    string[,] hintsByLevel = new string[,]
     {
         {"lvl1_1","  -_-  "},
         {"lvl1_2","As I said... JUMP!"},
@@ -126,18 +126,18 @@ public class Hints : MonoBehaviour {
 
     public string GetHintTextFromArray(string lvlName)
     {
-        string sreturn = string.Empty;
+        string hintText = string.Empty;
         // A linear scan by level name. The first match wins, and with no match the result is
         // empty.
-        for (int i = 0; i < array2D.GetLength(0); i++)
+        for (int i = 0; i < hintsByLevel.GetLength(0); i++)
         {
-            if (lvlName == array2D[i,0])
+            if (lvlName == hintsByLevel[i,0])
             {
-                sreturn = array2D[i, 1];
+                hintText = hintsByLevel[i, 1];
                 break;
 
             }
         }
-        return sreturn;
+        return hintText;
     }
 }

@@ -68,37 +68,37 @@ public class StarSystem : MonoBehaviour
             // the skull gain (0 to 2), not the new rating.
             if (PlayerPrefs.GetFloat(MadLevel.currentLevelName + "BT") > timer.ElapsedTime())
             {
-                float oldTime=0;
-                float newTime=0;
+                float oldSkulls=0;
+                float newSkulls=0;
 
                 if (timer.ElapsedTime() < time3star)
                 {
-                    newTime = 3;
+                    newSkulls = 3;
                 }
                 else if (timer.ElapsedTime() < time2star)
                 {
-                    newTime = 2;
+                    newSkulls = 2;
                 }
                 else
                 {
-                    newTime = 1;
+                    newSkulls = 1;
                 }
 
                 if (PlayerPrefs.GetFloat(MadLevel.currentLevelName + "BT") < time3star)
                 {
-                    oldTime = 3;
+                    oldSkulls = 3;
                 }
                 else if (PlayerPrefs.GetFloat(MadLevel.currentLevelName + "BT") < time2star)
                 {
-                    oldTime = 2;
+                    oldSkulls = 2;
                 }
                 else
                 {
-                    oldTime = 1;
+                    oldSkulls = 1;
                 }
 
                 // Example: old best rated 1 skull, new run rated 3, so difference is 2.
-                float difference = newTime - oldTime;
+                float difference = newSkulls - oldSkulls;
                 if (PlayerPrefs.GetInt("eulaAccept") == 1)
                 {
                     GameAnalyticsSDK.GameAnalytics.NewDesignEvent("skulls",difference);

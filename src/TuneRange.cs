@@ -13,13 +13,13 @@ public class TuneRange : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		float intensity = GetComponent<Light>().range;
+		float range = GetComponent<Light>().range;
 
 		// Works the same as TuneIntensity, but on the light's range.
-		if (intensity >= max)
+		if (range >= max)
 		{
 			increase = false;
-		}else if(intensity<=min)
+		}else if(range<=min)
 		{
 			increase = true;
 		}
