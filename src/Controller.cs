@@ -56,7 +56,7 @@ public class Controller : MonoBehaviour
     // Debug key: encodes the position, decodes it again, and moves the hero to the decoded point.
     if (Input.GetKeyDown(KeyCode.T))
     {
-        Vector2 position =   (Vector2)transform.position;
+        Vector2 position =   transform.position;
         float en_coords= transform_coordinates((position.x), (position.y));
         Vector2 dec_coords= revert_coordinates(en_coords);
 

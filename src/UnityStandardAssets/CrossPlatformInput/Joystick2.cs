@@ -62,9 +62,9 @@ namespace UnityStandardAssets.CrossPlatformInput
         {
             // Assumes a pivot-centred rect, whose x is minus half the width; a 200-wide rect gives
             // 100 here.
-            int tmp = -((int)gameObject.GetComponent<RectTransform>().rect.x);
+            int halfWidth = -((int)gameObject.GetComponent<RectTransform>().rect.x);
             // Half of that: a 200-wide rect lets the thumb move 50 pixels each way.
-            MovementRange = ((int)(tmp - tmp*0.5));  
+            MovementRange = ((int)(halfWidth - halfWidth*0.5));  
         }
 
 		void CreateVirtualAxes()
@@ -98,8 +98,8 @@ namespace UnityStandardAssets.CrossPlatformInput
             m_StartPos = new Vector3(data.position.x, data.position.y ,0);
             oldx = 0;
 
-            Vector3 tmp = Camera.main.ScreenToWorldPoint(new Vector3(data.position.x, data.position.y, 0));
-            pointImage.transform.position = new Vector3(tmp.x, tmp.y, 0);
+            Vector3 worldPoint = Camera.main.ScreenToWorldPoint(new Vector3(data.position.x, data.position.y, 0));
+            pointImage.transform.position = new Vector3(worldPoint.x, worldPoint.y, 0);
             pointImage.GetComponent<Image>().enabled = true;
         }
 
@@ -143,29 +143,28 @@ namespace UnityStandardAssets.CrossPlatformInput
                 delta = Mathf.Clamp(delta, - MovementRange, MovementRange);
                 newPos.y = delta;
             }
-            var newPos2 = new Vector3(newPos.x, newPos.y, newPos.z);
 
             // The axis is only ever driven to 1 or -1 here and never to values between.
             UpdateVirtualAxes2(newPos.x);
 
             // The marker follows x only; y stays at the touch origin.
-            Vector3 tmp = Camera.main.ScreenToWorldPoint(new Vector3(m_StartPos.x + newPos.x, m_StartPos.y, m_StartPos.z + newPos.z));
-            pointImage.transform.position = new Vector3(tmp.x, tmp.y, 0);
+            Vector3 worldPoint = Camera.main.ScreenToWorldPoint(new Vector3(m_StartPos.x + newPos.x, m_StartPos.y, m_StartPos.z + newPos.z));
+            pointImage.transform.position = new Vector3(worldPoint.x, worldPoint.y, 0);
         }
 
-        void UpdateVirtualAxes2(float data)
+        void UpdateVirtualAxes2(float offsetX)
         {
             // With sensitivity 18, a move from 0 to 20 sets the axis to 1 and makes 20 the new
             // reference; 20 back to 0 gives -1.
-            if ((data - oldx) > joysticSenstivity)
+            if ((offsetX - oldx) > joysticSenstivity)
             {
                 m_HorizontalVirtualAxis.Update(1);
-                oldx = data;
+                oldx = offsetX;
             }
-            else if ((data - oldx) < -joysticSenstivity)
+            else if ((offsetX - oldx) < -joysticSenstivity)
             {
                 m_HorizontalVirtualAxis.Update(-1);
-                oldx = data;
+                oldx = offsetX;
             }
             
         }
