@@ -9,8 +9,6 @@ using Xunit;
 
 public class LevelFlowTests : GameTest
 {
-    static string Scene() { return SceneManager.GetActiveScene().name; }
-
     // Runs the level until its time is out, and tells whether the level was reloaded.
     static bool TimesOut(Level level)
     {

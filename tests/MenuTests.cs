@@ -8,8 +8,6 @@ using Xunit;
 
 public class MenuTests : GameTest
 {
-    static string Scene() { return SceneManager.GetActiveScene().name; }
-
     [Fact]
     public void SplashClearsTheAdCountersAndGoesToTheEulaUntilItIsAnswered()
     {

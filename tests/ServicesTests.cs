@@ -166,7 +166,7 @@ public class ServicesTests : GameTest
         Assert.Equal(new[] { "design Rate 1" }, GA_Wrapper.events);
         Assert.Equal(new[] { "https://play.google.com/store/apps/details?id=com.brinolio.projectd" }, Application.openedURLs);
         Make<PopupActions>().gotoSkins();
-        Assert.Equal("skins", SceneManager.GetActiveScene().name);
+        Assert.Equal("skins", Scene());
     }
 
     [Fact]

@@ -33,6 +33,8 @@ public abstract class GameTest
         return g.AddComponent<T>();
     }
 
+    protected static string Scene() { return SceneManager.GetActiveScene().name; }
+
     protected static Text MakeText(Transform parent = null)
     {
         Text text = LevelScene.NewText();
